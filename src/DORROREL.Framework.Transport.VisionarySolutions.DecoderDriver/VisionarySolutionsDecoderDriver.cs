@@ -531,10 +531,10 @@ public class VisionarySolutionsDecoderDriver
 		column = Clamp(column, 1, 16);
 		row = Clamp(row, 1, 16);
 		var sendSuccess = await SendMessageWithResponse($"CMD=START&UNIT.ID=ALL" +
-		                                                $"&VW.MAX_ROWS={maxColumns}" +
-		                                                $"&VW.MAX_COLUMNS={maxRows}" +
-		                                                $"&VW.ROW={column}" +
-		                                                $"&VW.COLUMN={row}" +
+		                                                $"&VW.MAX_COLUMNS={maxColumns}" +
+		                                                $"&VW.MAX_ROWS={maxRows}" +
+		                                                $"&VW.COLUMN={column}" +
+		                                                $"&VW.ROW={row}" +
 		                                                $"&VW.ACTIVE=TRUE&CMD=END");
 		switch (sendSuccess)
 		{
