@@ -104,7 +104,11 @@ public class VisionarySolutionsDecoderDriver
 	{
 		_resetBufferTimer.Stop();
 		_resetBufferTimer.Start();
-		_buffer.Append(dataReceived.String);
+		lock (_receiveProcessLock)
+		{
+			_buffer.Append(dataReceived.String);
+		}
+
 		_ = Task.Run(() =>
 		{
 			lock (_receiveProcessLock)
@@ -239,13 +243,16 @@ public class VisionarySolutionsDecoderDriver
 	{
 		_resetBufferTimer.Elapsed += (_, _) =>
 		{
-			if (_buffer.Length <= 0)
+			lock (_receiveProcessLock)
 			{
-				return;
-			}
+				if (_buffer.Length <= 0)
+				{
+					return;
+				}
 
-			ClassLogger.Warning("Buffer Timer Elapsed. Buffer not empty. Clearing Buffer");
-			_buffer.Clear();
+				ClassLogger.Warning("Buffer Timer Elapsed. Buffer not empty. Clearing Buffer");
+				_buffer.Clear();
+			}
 		};
 		_resetBufferTimer.AutoReset = false;
 		_resetBufferTimer.Enabled = true;
