@@ -100,7 +100,7 @@ public class VisionarySolutionsDecoderDriver
 	public State.VideoWall VideoWall { get; } = new();
 	public VideoOutput VideoOutputWhenNoEncoder { get; set; } = VideoOutput.Off;
 
-	private void CommunicationDriverOnDataReceived(object? e, DataReceivedEventArgs dataReceived)
+	private void CommunicationDriverOnDataReceived(object? sender, DataReceivedEventArgs dataReceived)
 	{
 		_resetBufferTimer.Stop();
 		_resetBufferTimer.Start();
@@ -214,9 +214,9 @@ public class VisionarySolutionsDecoderDriver
 					ProcessVideoWall(videoWallProps);
 				}
 
-				if (parsed.TryGetValue("VIDEO", out var props))
+				if (parsed.TryGetValue("VIDEO", out var videoProps))
 				{
-					ProcessVideo(props);
+					ProcessVideo(videoProps);
 				}
 			}
 
@@ -286,10 +286,10 @@ public class VisionarySolutionsDecoderDriver
 		var cancellationSource = new CancellationTokenSource(3000);
 		var timeout = new TaskCompletionSource<bool>();
 		cancellationSource.Token.Register(() => timeout.SetResult(true));
-		ResponseReceived += OnOnResponseReceived;
+		ResponseReceived += OnResponseReceived;
 
 		//handler
-		void OnOnResponseReceived(object? sender, Dictionary<string, Dictionary<string, string>> e)
+		void OnResponseReceived(object? sender, Dictionary<string, Dictionary<string, string>> e)
 		{
 			var success = false;
 			if (e.TryGetValue("API", out var status) &&
@@ -299,7 +299,7 @@ public class VisionarySolutionsDecoderDriver
 			}
 
 			getMessageTask.TrySetResult(success);
-			ResponseReceived -= OnOnResponseReceived;
+			ResponseReceived -= OnResponseReceived;
 		}
 
 		//task
@@ -399,9 +399,9 @@ public class VisionarySolutionsDecoderDriver
 
 	public event EventHandler<VideoEventArgs>? VideoChanged;
 
-	private void ProcessVideo(IReadOnlyDictionary<string, string> streamProps)
+	private void ProcessVideo(IReadOnlyDictionary<string, string> videoProps)
 	{
-		if (!Video.ProcessNewData(streamProps))
+		if (!Video.ProcessNewData(videoProps))
 		{
 			return;
 		}
