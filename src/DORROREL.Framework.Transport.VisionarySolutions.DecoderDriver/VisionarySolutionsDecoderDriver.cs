@@ -24,7 +24,7 @@ public class VisionarySolutionsDecoderDriver
 		SetResetBufferTimer();
 	}
 
-	public Serilog.ILogger? ClassLogger
+	public ILogger? ClassLogger
 	{
 		get => _classLogger;
 		set => _classLogger = value?.ForContext<VisionarySolutionsDecoderDriver>() ?? null!;
@@ -574,13 +574,12 @@ public class VisionarySolutionsDecoderDriver
 
 	private ushort Clamp(ushort value, ushort min, ushort max)
 	{
-		var val = value;
-		if (val < min)
+		if (value < min)
 		{
 			return min;
 		}
 
-		if (val > max)
+		if (value > max)
 		{
 			return max;
 		}
